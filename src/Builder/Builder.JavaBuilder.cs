@@ -14,7 +14,7 @@ namespace beldato.dingo.builder {
         /// JavaBuilder is to generate Java source code from class informations.
         /// JavaBuilder requires the type info to be of ClassInfo. 
         /// </summary>
-        public class JavaBuilder : AbstractBuilder, Builder {
+        public class JavaBuilder : AbstractBuilder, Builder, TypeBuilder {
 
 		internal StringBuilder BUILDER = new StringBuilder();
 		internal String BASEDIR = null;
@@ -102,6 +102,8 @@ namespace beldato.dingo.builder {
 					GenerateUsingDeclaration();
 					if ( !TYPE.GetIsEnum()) {
 						GenerateClassDeclaration();
+					}else {
+						GenerateEnumClass();
 					}
            }
 
@@ -120,7 +122,7 @@ namespace beldato.dingo.builder {
 					IEnumerator nls = TYPE.GetInterfaces().GetEnumerator();
 					while ( nls.MoveNext() ) {
 						TypeInfo nl = (TypeInfo)nls.Current;
-						BUILDER.Append("import " + nl.GetNamespace() + ";\r\n");
+						BUILDER.Append("import " + nl.GetNamespace() + "." + nl.GetName() + ";\r\n");
 					}
 				}
 				BUILDER.Append("\r\n");
@@ -133,7 +135,7 @@ namespace beldato.dingo.builder {
 				/* now we build the class */
 				BUILDER.Append(TYPE.GetModifier()+" ");
 				if ( TYPE.isAbstract ) {
-					BUILDER.Append("abstract class "+TYPE.GetName()+" ");
+					BUILDER.Append("abstract class "+TYPE.GetName()+TYPE.getSuffix()+" ");
 				}
 				else if (TYPE.isInterface) {
 					BUILDER.Append("interface " + TYPE.GetName() + " ");

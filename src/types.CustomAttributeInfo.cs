@@ -1,0 +1,7 @@
+namespace beldato.dingo.types {
+    /// <summary>
+    /// Purpos: CustomAttributeInfo represents a custom attribute of a property or a method
+    /// </summary>
+    public class CustomAttributeInfo {
+    }
+}
