@@ -129,5 +129,110 @@ namespace dingo.Tests {
 			JavaCompiler.Main(new string[0]);
 			Assert.Contains("Please provide a filename.", output.ToString());
 		}
+
+		string[] AllJava() {
+			return Directory.GetFiles(Path.Combine(dir, "generated")).Select(File.ReadAllText).ToArray();
+		}
+
+		[Fact]
+		public void NameSpaceAndOutputPathPlaceTheFiles() {
+			GeneratorDefaults.DEFAULT_NAMESPACE = "com.acme";
+			Generate("/out");
+			Assert.StartsWith("package com.acme;", File.ReadAllText(Path.Combine(dir, "out/com/acme/Order.java")));
+		}
+
+		[Fact]
+		public void LicenseHeadsEveryFile() {
+			GeneratorDefaults.DEFAULT_LICENSE = "/* licence */\r\n";
+			Generate();
+			Assert.All(AllJava(), java => Assert.StartsWith("/* licence */\r\npackage generated;", java));
+		}
+
+		[Fact]
+		public void UseJXBExtendImportsJavaUtilInEveryFile() {
+			TypeFactory.AddUsingNamespace("java.util.*");
+			Generate();
+			Assert.All(AllJava(), java => Assert.Contains("\r\nimport java.util.*;\r\n", java));
+		}
+
+		[Fact]
+		public void UseInterfacesGivesAnInterfaceAndAnImplClass() {
+			GeneratorDefaults.USE_INTERFACES = true;
+			Generate();
+			string us = Java("USAddress");
+			Assert.Contains("public interface USAddress extends Address\r\n", us);
+			Assert.Contains("\tint getZip();", us);
+			Assert.DoesNotContain("private", us);
+			string impl = Java("USAddressImpl");
+			Assert.Contains("import generated.USAddress;", impl);
+			Assert.Contains("public class USAddressImpl extends AddressImpl implements USAddress\r\n", impl);
+			Assert.Contains("private int zip;", impl);
+			Assert.Contains("public USAddressImpl()", impl);
+			Assert.Contains("private USAddress shipTo;", Java("OrderImpl"));
+		}
+
+		[Fact]
+		public void UseAbstractClassMakesTheAbstractComplexTypeAbstract() {
+			GeneratorDefaults.USE_ABSTRACT_CLASSES = true;
+			Generate();
+			Assert.Contains("public abstract class Address \r\n", Java("Address"));
+			Assert.Contains("public class USAddress extends Address", Java("USAddress"));
+			GeneratorDefaults.USE_INTERFACES = true;
+			Generate();
+			Assert.Contains("public interface Address \r\n", Java("Address"));
+			Assert.Contains("public abstract class AddressImpl  implements Address\r\n", Java("AddressImpl"));
+		}
+
+		[Fact]
+		public void ElementExtendBaseTypeGivesTheElementAClassOfItsType() {
+			GeneratorDefaults.ELEMENT_EXTEND_BASETYPE = true;
+			Generate();
+			Assert.Contains("public class Home extends USAddress\r\n", Java("Home"));
+			Assert.DoesNotContain("private", Java("Home"));
+			Assert.False(File.Exists(Path.Combine(dir, "generated", "Note.java")));
+			GeneratorDefaults.USE_INTERFACES = true;
+			Generate();
+			Assert.Contains("public class Home extends USAddressImpl\r\n", Java("Home"));
+		}
+
+		/* a user's plug-in builder */
+		public class SupportBuilder : DelegatingBuilder {
+			int tabs;
+			public void SetTabs(int tabs) { this.tabs = tabs; }
+			public void GenerateField(TypeInfo type, StringBuilder builder) { Write(builder, "int fromBuilder;"); }
+			public void GenerateProperty(TypeInfo type, StringBuilder builder) { }
+			public void GenerateMethod(TypeInfo type, StringBuilder builder) { Write(builder, "void methodsFromBuilder() {}"); }
+			public void GenerateSupportingMethods(TypeInfo type, StringBuilder builder) { Write(builder, "void support" + type.GetName() + "() {}"); }
+			void Write(StringBuilder builder, string line) { builder.Append('\t', tabs).Append(line + "\r\n"); }
+		}
+
+		[Fact]
+		public void TheBuilderOfTheBaseClassWritesWhatIsDelegated() {
+			/* as Main registers the builder named for systemType Address */
+			Type type = EntityResolver.FindType(typeof(SupportBuilder).FullName);
+			EntityResolver.RegisterBuilder("Address", type.GetConstructor(new Type[]{}).Invoke(null));
+			Generate("", compiler => { compiler.DELEGATE = true; compiler.DELEGATEFIELD = true; compiler.ConfigBuilder(); });
+			string us = Java("USAddress");
+			Assert.Contains("\tvoid supportUSAddress() {}", us);
+			Assert.Contains("\tint fromBuilder;", us);
+			Assert.DoesNotContain("private int zip;", us);
+			Assert.Contains("public int getZip()", us);
+			Assert.DoesNotContain("support", Java("Address"));
+			Generate("", compiler => { compiler.DELEGATE = true; compiler.DELEGATEMETHOD = true; compiler.ConfigBuilder(); });
+			us = Java("USAddress");
+			Assert.Contains("\tvoid methodsFromBuilder() {}", us);
+			Assert.Contains("private int zip;", us);
+			Assert.DoesNotContain("getZip", us);
+		}
+
+		[Fact]
+		public void FindTypeLooksInTheProgramsFolderOnlyWithAutoLoad() {
+			string name = "System.Security.Cryptography.ProtectedData";
+			ConfigConstants.AUTOLOAD_ASSEMBLIES = false;
+			Assert.Null(EntityResolver.FindType(name));
+			ConfigConstants.AUTOLOAD_ASSEMBLIES = true;
+			Assert.Null(EntityResolver.FindType("no.such.Builder"));
+			Assert.NotNull(EntityResolver.FindType(name));
+		}
 	}
 }
