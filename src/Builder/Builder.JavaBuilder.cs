@@ -413,14 +413,14 @@ namespace beldato.dingo.builder {
            public static void FormatAttributeItem(StringBuilder builder, AttributeInfo attribute) 
 		   {
 				AbstractBuilder.WriteTabs(builder);
-				builder.Append("[" +  attribute.GetAttribute() + "(");
+				builder.Append("@" +  attribute.GetAttribute() + "(");
 			   
 				ArrayList props = attribute.GetProperties();
 				for ( int i=0; i < props.Count ; i++) {
 					if ( i > 0 ) builder.Append(",");
 					builder.Append( (String)props[i]);
 				}
-				builder.Append(")]\r\n");
+				builder.Append(")\r\n");
            }
 
            public void FormatFieldItem(StringBuilder builder, FieldInfo field) 
@@ -495,23 +495,13 @@ namespace beldato.dingo.builder {
 				}
 				AbstractBuilder.WriteTabs(builder);
 				builder.Append("public "+prop.GetFieldInfo().GetFieldType()+" ");
-				builder.Append(StringUtil.UpperFirstChar(prop.GetName()) + "\r\n");
-				AbstractBuilder.WriteTabs(builder);
-				builder.Append("{\r\n");                
-				AbstractBuilder.PushTab();
-
-                AbstractBuilder.WriteTabs(builder);
-                builder.Append("get { ");
+				builder.Append("get" + StringUtil.UpperFirstChar(prop.GetName()) + "() { ");
                 builder.Append("return " + prop.GetFieldInfo().GetName());
                 builder.Append("; }\r\n");
                 AbstractBuilder.WriteTabs(builder);
-                builder.Append("set { ");
+                builder.Append("public void set" + StringUtil.UpperFirstChar(prop.GetName()) + "(" + prop.GetFieldInfo().GetFieldType() + " value) { ");
                 builder.Append( prop.GetFieldInfo().GetName() + " = value");
                 builder.Append("; }\r\n");
-                                
-                AbstractBuilder.PopTab();
-				AbstractBuilder.WriteTabs(builder);
-				builder.Append("}\r\n");
            }
         } // class JavaBuilder
 }// namespace beldato.dingo.builder

@@ -195,6 +195,15 @@ namespace dingo.Tests {
 			Assert.Contains("public class Home extends USAddressImpl\r\n", Java("Home"));
 		}
 
+		[Fact]
+		public void APropertyIsWrittenAsAnnotatedJavaAccessors() {
+			PropertyInfo prop = new PropertyInfo(new TypeInfo("Order", "generated"), "total", new FieldInfo("total", "int"));
+			prop.CreateAttributeInfo("Deprecated");
+			StringBuilder builder = new StringBuilder();
+			JavaBuilder.FormatPropertyItem(builder, prop);
+			Assert.Equal("\r\n@Deprecated()\r\npublic int getTotal() { return total; }\r\npublic void setTotal(int value) { total = value; }\r\n", builder.ToString());
+		}
+
 		/* a user's plug-in builder */
 		public class SupportBuilder : DelegatingBuilder {
 			int tabs;
