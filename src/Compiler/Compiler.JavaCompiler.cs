@@ -58,8 +58,8 @@ namespace beldato.dingo {
 			LOG = new StreamWriter(LOG_FILE_NAME, false);
 			
 			LOG.Write("Start Time: "+DateTime.Now.ToLongTimeString()+"\r\n" );
-			Type name0 = EntityResolver.FindType(DEFAULT_BUILDER);
-			TBUILDER = (Builder)name0.GetConstructor(new Type[]{} ).Invoke(null);
+			Type builderType = EntityResolver.FindType(DEFAULT_BUILDER);
+			TBUILDER = (Builder)builderType.GetConstructor(new Type[]{} ).Invoke(null);
 			SB = new StringBuilder();
 
 			SERIALIZER = new SchemaSerializer();
@@ -125,8 +125,8 @@ namespace beldato.dingo {
 
 		public void close() {
 			
-			LOG.Write("Time to Parse Schema: "+(END_PARSE-START_PARSE)/10000+" ms\r\n");
-			LOG.Write("Time to Generate Source: "+(END_WRITE-START_WRITE)/10000+" ms\r\n");
+			LOG.Write("Time to Parse Schema: "+(END_PARSE-START_PARSE)/TimeSpan.TicksPerMillisecond+" ms\r\n");
+			LOG.Write("Time to Generate Source: "+(END_WRITE-START_WRITE)/TimeSpan.TicksPerMillisecond+" ms\r\n");
 			LOG.Write("End Time: "+DateTime.Now.ToLongTimeString()+"\r\n");
 			LOG.Close();
 			SERIALIZER = null;
@@ -165,26 +165,26 @@ namespace beldato.dingo {
 						GeneratorDefaults.DEFAULT_OUTPUT = path;
 						if ( path != null && path.Trim().Length > 0 ) System.IO.Directory.CreateDirectory(GeneratorDefaults.DEFAULT_OUTPUT);
 					}
-					String name0 = (String)config.GetValue("assembly",typeof(string));
-					if ( name0!=null && name0.Trim().Length>0 ) {
+					String assemblies = (String)config.GetValue("assembly",typeof(string));
+					if ( assemblies!=null && assemblies.Trim().Length>0 ) {
 						char[] breaker = {','};
-						String[] names = name0.Split(breaker);
+						String[] names = assemblies.Split(breaker);
 						for(int i=0; i < names.Length ; i++) {
 							EntityResolver.RegisterAssembly(names[i]);
 						}
 					}
-					String name1 = (String)config.GetValue("systemType",typeof(string));
-					if ( name1 != null && name1.Trim().Length>0 ) {
+					String systemTypes = (String)config.GetValue("systemType",typeof(string));
+					if ( systemTypes != null && systemTypes.Trim().Length>0 ) {
 						char[] breaker = {','};
-						String[] names = name1.Split(breaker);
+						String[] names = systemTypes.Split(breaker);
 						for(int i=0; i < names.Length ; i++) {
 							compiler.DELEGATE = true;
 							try {
 							   String type = (String)config.GetValue(names[i],typeof(string));
-							   Type temp = EntityResolver.FindType(type);
-							   if ( temp != null ) {
-								  Object bdlr = temp.GetConstructor( new Type[]{}).Invoke(null);
-								  EntityResolver.RegisterBuilder( names[i], bdlr);
+							   Type builderType = EntityResolver.FindType(type);
+							   if ( builderType != null ) {
+								  Object builder = builderType.GetConstructor( new Type[]{}).Invoke(null);
+								  EntityResolver.RegisterBuilder( names[i], builder);
 							   }else {
 							   	Console.WriteLine("could not create an instance of the builder "+ type);
 							   }
