@@ -39,12 +39,12 @@ namespace beldato.dingo.builder {
             */
            public Boolean SaveSource(string path) {
 				
-				StreamWriter IO = new StreamWriter(path,true);
+				StreamWriter writer = new StreamWriter(path,true);
 				
-				if (IO != null) {
+				if (writer != null) {
 
-					IO.Write(BUILDER.ToString());
-					IO.Close();
+					writer.Write(BUILDER.ToString());
+					writer.Close();
 					return true;
 				}
 				return false;
@@ -60,7 +60,6 @@ namespace beldato.dingo.builder {
            }
 
            public Boolean GenerateSource(Object type, StringBuilder builder) {
-                this.BUILDER = null;
                 this.BUILDER = builder;
                 return this.GenerateSource(type);
            }
@@ -119,10 +118,10 @@ namespace beldato.dingo.builder {
                      }
                 }
 				if (TYPE.GetInterfaces().Count > 0) {
-					IEnumerator nls = TYPE.GetInterfaces().GetEnumerator();
-					while ( nls.MoveNext() ) {
-						TypeInfo nl = (TypeInfo)nls.Current;
-						BUILDER.Append("import " + nl.GetNamespace() + "." + nl.GetName() + ";\r\n");
+					IEnumerator interfaces = TYPE.GetInterfaces().GetEnumerator();
+					while ( interfaces.MoveNext() ) {
+						TypeInfo interf = (TypeInfo)interfaces.Current;
+						BUILDER.Append("import " + interf.GetNamespace() + "." + interf.GetName() + ";\r\n");
 					}
 				}
 				BUILDER.Append("\r\n");
@@ -168,7 +167,7 @@ namespace beldato.dingo.builder {
 				AbstractBuilder.PushTab();
 
 				/* generate the fields in the class */
-				GenerateFieldDelcaration();
+				GenerateFieldDeclaration();
 
 				
 				/* generate the constructor of the class */
@@ -233,7 +232,7 @@ namespace beldato.dingo.builder {
 				}
 		   }
 
-		   public void GenerateFieldDelcaration() {
+		   public void GenerateFieldDeclaration() {
 				if (!TYPE.GetIsInterface() && (TYPE.GetFields().Count > 0)) {
 					if (!DELEGATEFIELD) {
 						IEnumerator fields = TYPE.GetFields().GetEnumerator();
@@ -317,9 +316,9 @@ namespace beldato.dingo.builder {
 						   }
 					   }
 					   if ( TYPE.GetInterfaces().Count > 0 ) {
-						    IEnumerator methods = TYPE.GetInterfaces().GetEnumerator();
-							while (methods.MoveNext()) {
-							   TypeInfo info = (TypeInfo)methods.Current;
+						    IEnumerator interfaces = TYPE.GetInterfaces().GetEnumerator();
+							while (interfaces.MoveNext()) {
+							   TypeInfo info = (TypeInfo)interfaces.Current;
 							   DelegatingBuilder bldr = EntityResolver.FindBuilder(info.GetNamespace()+"."+info.GetName());
 							   if ( bldr != null ) {
 								   bldr.SetTabs(this.GetBaseTabCount());
@@ -348,9 +347,9 @@ namespace beldato.dingo.builder {
 					}
 				}
 				if ( TYPE.GetInterfaces().Count > 0 ) {
-					 IEnumerator methods = TYPE.GetInterfaces().GetEnumerator();
-					 while (methods.MoveNext()) {
-						TypeInfo info = (TypeInfo)methods.Current;
+					 IEnumerator interfaces = TYPE.GetInterfaces().GetEnumerator();
+					 while (interfaces.MoveNext()) {
+						TypeInfo info = (TypeInfo)interfaces.Current;
 						DelegatingBuilder bldr = EntityResolver.FindBuilder(info.GetNamespace()+"."+info.GetName());
 						if ( bldr != null ) {
 							bldr.SetTabs(this.GetBaseTabCount());
@@ -370,9 +369,9 @@ namespace beldato.dingo.builder {
 				}
 				if ( TYPE.GetInterfaces().Count > 0 ) {
 					DelegatingBuilder bldr=null;
-					 IEnumerator methods = TYPE.GetInterfaces().GetEnumerator();
-					 while (methods.MoveNext()) {
-						TypeInfo info = (TypeInfo)methods.Current;
+					 IEnumerator interfaces = TYPE.GetInterfaces().GetEnumerator();
+					 while (interfaces.MoveNext()) {
+						TypeInfo info = (TypeInfo)interfaces.Current;
 						bldr = EntityResolver.FindBuilder(info.GetNamespace()+"."+info.GetName());
 						if ( bldr != null ) {
 							break;
@@ -395,9 +394,9 @@ namespace beldato.dingo.builder {
 				}
 				if ( TYPE.GetInterfaces().Count > 0 ) {
 					DelegatingBuilder bldr=null;
-					 IEnumerator methods = TYPE.GetInterfaces().GetEnumerator();
-					 while (methods.MoveNext()) {
-						TypeInfo info = (TypeInfo)methods.Current;
+					 IEnumerator interfaces = TYPE.GetInterfaces().GetEnumerator();
+					 while (interfaces.MoveNext()) {
+						TypeInfo info = (TypeInfo)interfaces.Current;
 						bldr = EntityResolver.FindBuilder(info.GetNamespace()+"."+info.GetName());
 						if ( bldr != null ) {
 							break;
