@@ -28,7 +28,7 @@ namespace beldato.dingo.types {
 	   		this.PRIMARYKEY = val;
 	   }
 
-	   public void setIsForiegnKey(bool val) { 
+	   public void setIsForeignKey(bool val) { 
 	   		this.FOREIGNKEY = val;
 	   }
 

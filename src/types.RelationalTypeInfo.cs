@@ -48,13 +48,13 @@ namespace beldato.dingo.types {
 		 * This method create a column info then add it to the list. The method will
 		 * return the ColumnInfo just created
 		 */
-		 public ColumnInfo createColumn(String colName, String sqlType, bool notNull, bool isPrimaryKey, bool isForiegnKey, String defaultVal) {
+		 public ColumnInfo createColumn(String colName, String sqlType, bool notNull, bool isPrimaryKey, bool isForeignKey, String defaultVal) {
 		 	ColumnInfo col = new ColumnInfo();
 		 	col.setName(colName);
 		 	col.setSqlType(sqlType);
 		 	col.setNotNull(notNull);
 		 	col.setIsPrimaryKey(isPrimaryKey);
-		 	col.setIsForiegnKey(isForiegnKey);
+		 	col.setIsForeignKey(isForeignKey);
 		 	col.setDefaultValue(defaultVal);
 		 	this.COLUMNS.Add(col);
 		 	return col;	
